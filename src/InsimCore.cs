@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using InSimDotNet;
-using InSimDotNet.Out;
 using InSimDotNet.Packets;
 
 namespace MiroVik

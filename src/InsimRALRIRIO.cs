@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using InSimDotNet;
 using InSimDotNet.Helpers;
-using InSimDotNet.Out;
 using InSimDotNet.Packets;
 
 namespace MiroVik
