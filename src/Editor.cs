@@ -30,8 +30,9 @@ namespace MiroVik
         public static void AdjustPosition(double x1, double y1, double x2, double y2, out double adjustedX2, out double adjustedY2)
         {
             double angle = Math.Round(Position.NormalizeAngle(Math.Atan2(y2 - y1, x2 - x1) * (180.0 / Math.PI)) / 1.40625) * 1.40625 * (Math.PI / 180.0);
-            adjustedX2 = x1 + Math.Cos(angle) * (x2 - x1);
-            adjustedY2 = y1 + Math.Sin(angle) * (y2 - y1);
+            double distance = Math.Sqrt((x2 - x1) * (x2 - x1) + (y2 - y1) * (y2 - y1));
+            adjustedX2 = x1 + Math.Cos(angle) * distance;
+            adjustedY2 = y1 + Math.Sin(angle) * distance;
         }
 
         /// <summary>
