@@ -140,9 +140,12 @@ namespace LayoutEditor.Tests
         {
             string file = Path.GetTempFileName();
             var lyt = new LYT();
-            File.WriteAllBytes(file, Encoding.ASCII.GetBytes("LFSLYT").Concat(new byte[] { 1, 0, 1, 0, 0, 0, 16, 0, 0, 0, 4, 0, 172, 128 }).ToArray());
+            // Header, version, revision, one object, then X 16, Y 0, Z 4, flags 0, index 172, heading 128.
+            byte[] bytes = Encoding.ASCII.GetBytes("LFSLYT").Concat(new byte[] { 1, 0, 1, 0, 0, 0, 16, 0, 0, 0, 4, 0, 172, 128 }).ToArray();
+            File.WriteAllBytes(file, bytes);
             Assert.False(lyt.Load(file));
-            File.WriteAllBytes(file, Encoding.ASCII.GetBytes("LFSLYT").Concat(new byte[] { 0, 0, 1, 0, 0, 0, 16, 0, 0, 0, 4, 0, 172, 128 }).ToArray());
+            bytes[6] = 0;
+            File.WriteAllBytes(file, bytes);
             Assert.True(lyt.Load(file));
 
             lyt.Spawn(160, 0, 2, 192);
