@@ -39,7 +39,11 @@ namespace LayoutEditor.Tests
         static void WaitFor(Func<bool> done)
         {
             var watch = Stopwatch.StartNew();
-            while (!done()) Assert.True(watch.ElapsedMilliseconds < 5000, "timed out");
+            while (!done())
+            {
+                Assert.True(watch.ElapsedMilliseconds < 5000, "timed out");
+                Thread.Sleep(5);
+            }
         }
 
         /// <summary>
