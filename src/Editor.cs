@@ -75,7 +75,7 @@ namespace MiroVik
                     {
                         X = (short)obj[i].X,
                         Y = (short)obj[i].Y,
-                        Zbyte = 16,
+                        Zbyte = (byte)obj[i].Z,
                         Heading = Position.HeadingToByte(obj[i].Angle),
                         Flags = flags,
                         Index = index,

@@ -47,7 +47,7 @@ namespace MiroVik
             // Calculate the displacement for each object
             double horizontalDistance = x1 + distance * Math.Cos(angle * (Math.PI / 180.0));
             double verticalDistance = y1 + distance * Math.Sin(angle * (Math.PI / 180.0));
-            double heightChange = z1 + distance * Math.Tan(angle * (Math.PI / 180.0));
+            double heightChange = z1 + deltaZ;
             double deltaXObject = (horizontalDistance - x1) / numObjects;
             double deltaYObject = (verticalDistance - y1) / numObjects;
             double deltaZObject = (heightChange - z1) / numObjects;

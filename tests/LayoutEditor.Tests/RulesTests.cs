@@ -36,6 +36,7 @@ namespace LayoutEditor.Tests
             var objects = ObjectSpawner.SpawnObjectsAlongPath(0, 0, 0, 30, 0, 0, 10);
             Assert.Equal(new[] { 5, 12.5, 20, 27.5 }, objects.Select(o => o.X));
             Assert.All(objects, o => Assert.Equal(0, o.Angle));
+            Assert.Equal(new[] { 0, 0.75, 1.5, 2.25 }, ObjectSpawner.SpawnObjectsAlongPath(0, 0, 0, 30, 0, 3, 10).Select(o => o.Z));
             Assert.Empty(ObjectSpawner.SpawnObjectsAlongPath(1, 1, 0, 1, 1, 0, 10));
         }
     }

@@ -135,7 +135,7 @@ namespace LayoutEditor.Tests
             Editor.DoAction();
             WaitFor(() => Layout().Count == 3);
             Assert.Equal(new short[] { 126, 339, 553 }, Layout().Select(o => o.Y));
-            Assert.All(Layout(), o => Assert.Equal((0, 192, 172), (o.X, o.Heading, o.Index)));
+            Assert.All(Layout(), o => Assert.Equal((0, 8, 192, 172), (o.X, o.Zbyte, o.Heading, o.Index)));
             Handled(1, () => host.Command("clear"));
         }
 
