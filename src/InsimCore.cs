@@ -93,10 +93,8 @@ namespace MiroVik
             {
                 byte startY = (byte)(y + i * individualHeight);
                 byte id = (byte)(clickID + i);
-                // An empty line switches the style to Dark, and that style then stays for every
-                // later line as well.
-                style = (lines[i] == "") ? ButtonStyles.Dark : style;
-                SendButton(lines[i], style, x, startY, w, individualHeight, id, UCID, requestId, alwaysVisible);
+                // An empty line is drawn Dark; the other lines keep the requested style.
+                SendButton(lines[i], (lines[i] == "") ? ButtonStyles.Dark : style, x, startY, w, individualHeight, id, UCID, requestId, alwaysVisible);
             }
         }
         public static void SendButtonMultiline(string text, ButtonStyles style, byte x, byte y, byte w, byte h, byte clickID, byte UCID, byte requestId, bool alwaysVisible = false)

@@ -25,7 +25,7 @@ namespace MiroVik
 
             // Layout file: 6-byte LFSLYT tag, version, revision, 16-bit object count, 2 bytes
             // skipped, then 8 bytes per object.
-            using (BinaryReader reader = new BinaryReader(File.Open(fileName, FileMode.Open)))
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(fileName)))
             {
                 byte[] header1 = Encoding.ASCII.GetBytes("LFSLYT");
                 byte[] header2 = reader.ReadBytes(6);
