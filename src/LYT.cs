@@ -27,10 +27,10 @@ namespace MiroVik
             // skipped, then 8 bytes per object.
             using (BinaryReader reader = new BinaryReader(File.OpenRead(fileName)))
             {
-                byte[] header1 = Encoding.ASCII.GetBytes("LFSLYT");
-                byte[] header2 = reader.ReadBytes(6);
+                byte[] expectedHeader = Encoding.ASCII.GetBytes("LFSLYT");
+                byte[] header = reader.ReadBytes(6);
 
-                if (!header1.SequenceEqual(header2))
+                if (!expectedHeader.SequenceEqual(header))
                 {
                     MessageBox.Show("Not LYT file");
                     return false;

@@ -45,12 +45,12 @@ namespace MiroVik
             double angle = Math.Round(Math.Atan2(deltaY, deltaX) * (180.0 / Math.PI) / 1.40625) * 1.40625;
 
             // Calculate the displacement for each object
-            double horizontalDistance = x1 + distance * Math.Cos(angle * (Math.PI / 180.0));
-            double verticalDistance = y1 + distance * Math.Sin(angle * (Math.PI / 180.0));
-            double heightChange = z1 + deltaZ;
-            double deltaXObject = (horizontalDistance - x1) / numObjects;
-            double deltaYObject = (verticalDistance - y1) / numObjects;
-            double deltaZObject = (heightChange - z1) / numObjects;
+            double endX = x1 + distance * Math.Cos(angle * (Math.PI / 180.0));
+            double endY = y1 + distance * Math.Sin(angle * (Math.PI / 180.0));
+            double endZ = z1 + deltaZ;
+            double deltaXObject = (endX - x1) / numObjects;
+            double deltaYObject = (endY - y1) / numObjects;
+            double deltaZObject = (endZ - z1) / numObjects;
 
             // Spawn objects
             for (int i = 0; i < numObjects; i++)
