@@ -182,8 +182,7 @@ namespace MiroVik
             // show on the form.
             if (axm.PMOAction == ActionFlags.I_HIT_CHECK)
             {
-                ObjectInfo obj = new ObjectInfo();
-                obj = axm.Info[0];
+                ObjectInfo obj = axm.Info[0];
                 Program.GetForm().UpdatePosition(obj.X, obj.Y, obj.Zbyte);
             }
             else if (axm.PMOAction == ActionFlags.I_CLEAR)
@@ -196,7 +195,7 @@ namespace MiroVik
             {
                 for (int i = 0; i < axm.NumO; i++)
                 {
-                    Console.WriteLine($"{i} - {axm.Info[i].ToString()}");
+                    Console.WriteLine($"{i} - {axm.Info[i]}");
                 }
             }
 

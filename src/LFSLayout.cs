@@ -71,8 +71,8 @@ namespace MiroVik
             double rad = MathHelper.DegreesToRadians(heading + angle);
             axm.PMOAction = ActionFlags.I_ADD_OBJECTS;
             // Moves exactly one unit, 1/16 m, per call along heading + angle.
-            axm.Info[0].X = (short)Math.Round(axm.Info[0].X + (1) * Math.Cos(rad));
-            axm.Info[0].Y = (short)Math.Round(axm.Info[0].Y + (1) * Math.Sin(rad));
+            axm.Info[0].X = (short)Math.Round(axm.Info[0].X + Math.Cos(rad));
+            axm.Info[0].Y = (short)Math.Round(axm.Info[0].Y + Math.Sin(rad));
             InsimCore.inSim.Send(axm);
         }
 
@@ -127,7 +127,7 @@ namespace MiroVik
 
         internal static int GetObjectsCount()
         {
-            return objects.Count(); ;
+            return objects.Count();
         }
 
         internal static List<ObjectInfo> GetObjects()
@@ -143,7 +143,7 @@ namespace MiroVik
         /// </summary>
         internal static void Move(short x, short y, byte z, byte heading = 128)
         {
-            if (heading != 128) LYT.Rotate(objects, (byte)(heading));
+            if (heading != 128) LYT.Rotate(objects, heading);
             LYT.Move(objects, x, y, z);
         }
     }
